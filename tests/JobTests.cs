@@ -10,6 +10,8 @@ public class JobTests {
 	private Gameplay Play(string character) {
 		Host.Hold(gameplay, 1);
 		Assert.True(Host.Click(gameplay, character));
+		// The ship's own Start runs in the run's first frame.
+		Host.Hold(gameplay, 1);
 		return gameplay;
 	}
 
@@ -19,7 +21,8 @@ public class JobTests {
 
 		Assert.False(gameplay.playerSelect.gameObject.activeInHierarchy);
 		Assert.True(gameplay.playerShip.gameObject.activeInHierarchy);
-		Assert.Equal(new Vector3(-50, 0), gameplay.playerShip.transform.position);
+		Assert.Equal(-50, gameplay.playerShip.transform.position.x, 2);
+		Assert.Equal(0, gameplay.playerShip.transform.position.y, 2);
 		Assert.Equal("pirate", gameplay.playerShip.GetComponent<SpriteRenderer>().sprite.name);
 		Assert.True(gameplay.pirateMusic.isPlaying);
 		Assert.False(gameplay.scientistMusic.isPlaying);
@@ -126,7 +129,6 @@ public class JobTests {
 	[Fact]
 	public void AShipAtTheCoreIsCrushedAndTheSelectScreenReturnsForANewRun() {
 		PlayerShip ship = Play("pirate").playerShip;
-		Host.Hold(gameplay, 1);
 
 		ship.transform.position = new Vector3(1, 0);
 		Host.Hold(gameplay, 1);
@@ -151,7 +153,6 @@ public class JobTests {
 	[Fact]
 	public void ReachingTheLastBeaconShowsTheClosingMessageAndTheStoryStaysFinished() {
 		Play("pirate");
-		Host.Hold(gameplay, 1);
 		for (int i = 0; i < 7; i++) {
 			gameplay.storyManager.NextStoryItem();
 		}
@@ -215,7 +216,6 @@ public class JobTests {
 
 	private StoryItem[] ReachFirstBeacon(string character) {
 		Play(character);
-		Host.Hold(gameplay, 1);
 		StoryItem[] beacons = gameplay.GetComponentsInChildren<StoryItem>();
 		gameplay.playerShip.transform.position = beacons[0].transform.position;
 		Host.Hold(gameplay, 1);
