@@ -29,5 +29,6 @@ public class AutoCam : MonoBehaviour {
 		// ship cannot leave the frame while shrinking.
 		newSize = Mathf.Max(shipDist, ((sizeTarget - newSize) * Time.deltaTime) + newSize);
 		GetComponent<Camera>().orthographicSize = newSize;
+		currentSize = newSize;
 	}
 }

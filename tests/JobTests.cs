@@ -165,20 +165,21 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void TheCameraGrowsToKeepAFarShipInViewAndEasesBackDown() {
+	public void TheCameraGrowsPastTheEdgeOfTheViewAndEasesBackDownWellInside() {
 		PlayerShip ship = Play("pirate").playerShip;
 		Camera camera = gameplay.GetComponentInChildren<Camera>();
+		float HoldShipAt(Vector3 position, int frames) {
+			for (int i = 0; i < frames; i++) {
+				ship.transform.position = position;
+				Host.Hold(gameplay, 1);
+			}
+			return camera.orthographicSize;
+		}
 
-		ship.transform.position = new Vector3(150, 0);
-		Host.Hold(gameplay, 60);
-		float far = camera.orthographicSize;
-		Assert.True(far > ship.transform.position.x);
-
-		ship.transform.position = new Vector3(0, 20);
-		ship.velocity = new Vector2(0, 0);
-		Host.Hold(gameplay, 60);
-		Assert.True(camera.orthographicSize < far);
-		Assert.True(camera.orthographicSize >= ship.transform.position.y);
+		float far = HoldShipAt(new Vector3(150, 0), 120);
+		Assert.InRange(far, 165, 180);
+		Assert.InRange(HoldShipAt(new Vector3(160, 0), 60), far, 180);
+		Assert.InRange(HoldShipAt(new Vector3(0, 20), 60), 20, 100);
 	}
 
 	[Fact]
