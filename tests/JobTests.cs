@@ -108,6 +108,9 @@ public class JobTests {
 		Host.Hold(gameplay, 60);
 		DangerItem piece = Assert.Single(gameplay.GetComponentsInChildren<DangerItem>());
 		Assert.Equal(300, piece.transform.position.magnitude, 0);
+		Host.Hold(gameplay, 50);
+		Assert.InRange(piece.transform.position.magnitude, 299, 299.97f);
+		Assert.NotEqual(0, piece.transform.rotation.eulerAngles.z);
 
 		piece.transform.position = ship.transform.position + new Vector3(1, 0);
 		Host.Hold(gameplay, 1);
