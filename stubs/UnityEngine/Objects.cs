@@ -36,7 +36,15 @@ namespace UnityEngine {
 		public Transform transform => (Transform)components[0];
 		public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
-		public void SetActive(bool value) { active = value; }
+		// Deactivating stops the sounds on the object and under it, as Unity does.
+		public void SetActive(bool value) {
+			if (!value) {
+				foreach (AudioSource source in GetComponentsInChildren<AudioSource>()) {
+					source.Stop();
+				}
+			}
+			active = value;
+		}
 
 		public T AddComponent<T>() where T : Component, new() {
 			T component = new T { gameObject = this };
