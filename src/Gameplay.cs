@@ -59,6 +59,7 @@ public class Gameplay : MonoBehaviour {
 
 	public void DisplayMessage(string message, int expression) {
 		timeMultipler = 0;
+		pausing = false;
 		messageDisplay.ShowMessage(message, expression);
 	}
 	
@@ -68,7 +69,7 @@ public class Gameplay : MonoBehaviour {
 		pirateMusic.volume = (timeMultipler*0.9f) + 0.1f;
 		scientistMusic.volume = (timeMultipler*0.9f) + 0.1f;
 
-		if (Input.GetKeyDown(KeyCode.P)) {
+		if (Input.GetKeyDown(KeyCode.P) && !messageDisplay.gameObject.activeInHierarchy) {
 			togglePause();
 		}
 

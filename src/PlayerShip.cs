@@ -95,7 +95,7 @@ public class PlayerShip : MonoBehaviour {
 					// it.
 					rocketIdle.volume -= 1 * Time.deltaTime;
 				}
-				if (rocketIdle.volume < 0) {
+				if (rocketIdle.volume <= 0) {
 					rocketIdle.Stop();
 				}
 			}

@@ -66,7 +66,7 @@ public class JobTests {
 
 	[Fact]
 	public void SpaceDismissesTheMessageAfterItsFirstSecondAndTimeRampsBack() {
-		ReachFirstBeacon("pirate");
+		StoryItem[] beacons = ReachFirstBeacon("pirate");
 		MessageDisplay message = gameplay.messageDisplay;
 		Assert.Equal("pirate-0", message.messagePic.sprite.name);
 
@@ -82,6 +82,15 @@ public class JobTests {
 		Host.Hold(gameplay, 60);
 		Assert.InRange(gameplay.timeMultipler, 0.4f, 0.6f);
 		Host.Hold(gameplay, 62);
+		Assert.Equal(1, gameplay.timeMultipler);
+
+		// A message shown while time ramps back after a pause is dismissed the same way.
+		Host.Hold(gameplay, 1, KeyCode.P);
+		Host.Hold(gameplay, 1, KeyCode.P);
+		gameplay.playerShip.transform.position = beacons[1].transform.position;
+		Host.Hold(gameplay, 63);
+		Host.Hold(gameplay, 1, KeyCode.Space);
+		Host.Hold(gameplay, 122);
 		Assert.Equal(1, gameplay.timeMultipler);
 	}
 
