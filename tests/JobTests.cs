@@ -89,6 +89,7 @@ public class JobTests {
 		Host.Hold(gameplay, 1, KeyCode.P);
 		gameplay.playerShip.transform.position = beacons[1].transform.position;
 		Host.Hold(gameplay, 63);
+		Assert.Equal(beacons[1].message, message.messageText.text);
 		Host.Hold(gameplay, 1, KeyCode.Space);
 		Host.Hold(gameplay, 122);
 		Assert.Equal(1, gameplay.timeMultipler);
