@@ -1,10 +1,10 @@
-// The jobs of the game, played through the scene that example/ loads, frames and clicks fed as
+// The game, played through the scene that example/ loads, frames and clicks fed as
 // the program feeds them. One class, so the tests run one at a time over the engine's statics.
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class JobTests {
+public class GameplayTests {
 	private readonly Gameplay gameplay = Host.Load();
 
 	private Gameplay Play(string character) {
