@@ -52,7 +52,7 @@ public class StoryManager : MonoBehaviour {
 				sitem.message = pirateStory[i];
 				sitem.orbitDistance = CreateStartDistance(i);
 				// Hue runs 0 to 1 across beacons; a single segment would divide by zero.
-				sitem.SetOrbitColor((float)i/(float)((float)numSegments-1));
+				sitem.SetOrbitColor((float)i/(numSegments-1));
 				// Only the first beacon starts active; the rest wait for NextStoryItem.
 				sitem.SetCurrentSegment(i==0);
 				// orbitPos is treated as radians elsewhere, so this gives a random start angle
@@ -66,7 +66,7 @@ public class StoryManager : MonoBehaviour {
 				StoryItem sitem = Instantiate(storyItem, new Vector3(0,0), new Quaternion(), gp.transform);
 				sitem.message = scientistStory[i];
 				sitem.orbitDistance = CreateStartDistance(i);
-				sitem.SetOrbitColor((float)i/(float)((float)numSegments-1));
+				sitem.SetOrbitColor((float)i/(numSegments-1));
 				sitem.SetCurrentSegment(i==0);
 				sitem.orbitPos = Random.value * 360f;
 			}
@@ -76,7 +76,7 @@ public class StoryManager : MonoBehaviour {
 	private int getExpression() {
 		// With 8 segments, segment 2 gives 0.29 and expression 0, segment 3 gives 0.43 and 1, and
 		// segment 5 onward gives 2.
-		float perc = (float)currentSegment / (float)((float)numSegments-1);
+		float perc = (float)currentSegment / (numSegments-1);
 		if (perc < 0.3f) {
 			return 0;
 		} else if (perc < 0.7f) {
@@ -120,7 +120,7 @@ public class StoryManager : MonoBehaviour {
 		float spawnDistance = GetComponentInParent<Gameplay>().playerShip.maxDistance * 0.5f;
 		// Story order maps from the outside in: the first beacon sits at half of maxDistance, 100
 		// by default, and the last at 0, the black hole's centre.
-		return spawnDistance * (1f - ((float)i / (float)((float)numSegments - 1f)));
+		return spawnDistance * (1f - ((float)i / (numSegments - 1f)));
 	}
 	
 	// Update is called once per frame
